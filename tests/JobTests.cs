@@ -108,6 +108,7 @@ namespace FICM_flasher.Tests
 		[Fact]
 		public void Activate_RefusesAWrongAndAnEmptyKey()
 		{
+			string saved = Properties.Settings.Default.activationKey;
 			Form activator = new activateWindow();
 			activator.Show();
 			foreach (string key in new[] { Convert.ToBase64String(new byte[128]), "" })
@@ -115,7 +116,7 @@ namespace FICM_flasher.Tests
 				Find<TextBox>(activator, "keyBox").Text = key;
 				Assert.Equal(new[] { "Activate: Invalid activation key" }, Answering(Find<Button>(activator, "activateButton").PerformClick));
 			}
-			Assert.Equal("", Properties.Settings.Default.activationKey);
+			Assert.Equal(saved, Properties.Settings.Default.activationKey);
 		}
 
 		[Fact]
