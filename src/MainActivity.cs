@@ -98,7 +98,9 @@ namespace FICM_flasher
                 DataSet ds = new DataSet();
                 oleDbAdapter.Fill(ds);
                 FICMstrategyBox.DisplayMember = "strat_name";
-                FICMstrategyBox.ValueMember = "ID";
+                // No value member: the query has no ID column, so SelectedValue is the row, whose item
+                // text is the strategy name.
+                FICMstrategyBox.ValueMember = "";
                 // Assigned after DisplayMember and ValueMember so that binding uses them.
                 FICMstrategyBox.DataSource = ds.Tables[0];
             }
@@ -117,7 +119,8 @@ namespace FICM_flasher
 		public async Task<bool> showTimer()
 		{
             
-            await Task.Run(() =>
+            // Run on the UI thread's scheduler, as the body changes a control and calls DoEvents.
+            await Task.Factory.StartNew(() =>
             {
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
@@ -138,7 +141,7 @@ namespace FICM_flasher
                     }
                 }
                 return;
-            });            
+            }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());            
             return cb2;
             
             
@@ -225,6 +228,8 @@ namespace FICM_flasher
 			}
 			catch (Exception)
 			{
+				// The earlier binary is dropped, so it is not written in place of the file that failed to read.
+				this.workingBin = null;
 				if (this.workingBin == null || this.workingBin.Length == 0)
 				{
 					MessageBox.Show("Please select a binary", "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -252,12 +257,15 @@ namespace FICM_flasher
 				{
 					this._memorybuffer = (byte[])oleDbDataReader["strat_bin"];
 				}
+				oleDbDataReader.Close();
+				disCmd.Dispose();
 				return this._memorybuffer;
 
 			}
             catch (Exception)
             {
-				// On failure, a buffer from an earlier selection is kept and returned.
+				// On failure the buffer is emptied, so a binary from an earlier selection is not written.
+				this._memorybuffer = new byte[0];
 				if (this._memorybuffer.Length == 0)
 				{
 					return null;
@@ -325,6 +333,10 @@ namespace FICM_flasher
 				}
 
             }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+				acmb.Show(ex.Message, "Error", 2500);
+			}
             catch (Exception)
             {
 				acmb.Show("Please Select a Binary", "Error", 2500);
@@ -401,8 +413,8 @@ namespace FICM_flasher
 			}
 			catch (Exception)
 			{
-				// On failure the previous workingBin is returned unchanged. For Custom Strategy
-				// this is always the file as read, untrimmed.
+				// On failure nothing is left to write, so an earlier binary is not flashed instead.
+				this.workingBin = null;
 				if (this.workingBin == null)
 				{
 					return null;

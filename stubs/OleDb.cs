@@ -62,12 +62,19 @@ namespace System.Data.OleDb
 		public OleDbConnection Connection { get; set; }
 		public OleDbParameterCollection Parameters { get; } = new OleDbParameterCollection();
 
+		private SqliteCommand command;
+
 		public OleDbDataReader ExecuteReader(CommandBehavior behavior)
 		{
-			SqliteCommand command = new SqliteCommand(CommandText, Connection.sqlite);
+			command = new SqliteCommand(CommandText, Connection.sqlite);
 			foreach (object value in Parameters.values)
 				command.Parameters.Add(new SqliteParameter { Value = value });
 			return new OleDbDataReader(command.ExecuteReader(behavior));
+		}
+
+		public void Dispose()
+		{
+			command?.Dispose();
 		}
 	}
 
@@ -83,6 +90,11 @@ namespace System.Data.OleDb
 		public bool Read()
 		{
 			return reader.Read();
+		}
+
+		public void Close()
+		{
+			reader.Close();
 		}
 
 		public object this[string name]

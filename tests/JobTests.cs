@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using FICM_flasher;
+using Mono.Data.Sqlite;
 using OBD;
 using Xunit;
 
@@ -132,6 +133,17 @@ namespace FICM_flasher.Tests
 			Assert.Equal(main.workingBin, File.ReadAllBytes(flash));
 			Assert.Contains(100, progress.Values);
 			Assert.Equal(new[] { "Done!", "Disconnected" }, status.Values.Skip(status.Values.Count - 2));
+			// Once the database cannot be read, nothing is left to write: the image above is not flashed again.
+			using (SqliteConnection other = new SqliteConnection("Data Source=" + Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "veltaNix", "ficm_strategy.accdb")))
+			{
+				other.Open();
+				new SqliteCommand("alter table Table1 rename to Table2", other).ExecuteNonQuery();
+			}
+			File.Delete(flash);
+			Find<ComboBox>(main, "FICMstrategyBox").SelectedIndex = 1;
+			main.bufferLoad();
+			Assert.Equal(new[] { "Error: Error entering reading flash due to OBD error: No binary loaded" }, Answering(() => main.WriteCalibration(null, null, null)));
+			Assert.False(File.Exists(flash));
 			Environment.SetEnvironmentVariable("FICM_FLASH", null);
 		}
 
