@@ -193,8 +193,7 @@ namespace FICM_flasher
            {
 				var text = FICMstrategyBox.GetItemText(this.FICMstrategyBox.SelectedValue);
 				Text = "FICM Flasher - " + text;
-				string name = string.Copy(text);
-				Trace.WriteLine("Selected: " + name);
+				Trace.WriteLine("Selected: " + text);
 				LoadfromDb();
 			}
 			else
@@ -210,18 +209,15 @@ namespace FICM_flasher
 				{
 					Filter = "BIN files (*.bin)|*.bin"
 				};
-				bool flag = openFileDialog1.ShowDialog() == DialogResult.OK;
-				if (flag)
+				if (openFileDialog1.ShowDialog() == DialogResult.OK)
 				{
-					string filename = openFileDialog1.FileName;
-					string filename2 = Path.GetFileName(filename);
-					this._ficm_bin = File.ReadAllBytes(filename);
-					Text = "FICM Flasher - " + filename2;
-					string name = string.Copy(filename2);
-					Trace.WriteLine("Selected: " + name);
+					string path = openFileDialog1.FileName;
+					string fileName = Path.GetFileName(path);
+					this._ficm_bin = File.ReadAllBytes(path);
+					Text = "FICM Flasher - " + fileName;
+					Trace.WriteLine("Selected: " + fileName);
 
-					int length = this._ficm_bin.Length;
-					this.workingBin = new byte[length];
+					this.workingBin = new byte[this._ficm_bin.Length];
 					Array.Resize<byte>(ref this.workingBin, this._ficm_bin.Length);
 					Array.Copy(this._ficm_bin, 0, this.workingBin, 0, this._ficm_bin.Length);
 				}
@@ -320,7 +316,7 @@ namespace FICM_flasher
 					// The same trim as bufferLoad: drop the first 220 and last 266 bytes. A
 					// 10,000-byte record gives 9,780 and then 9,514. Anything under 486 bytes
 					// throws and lands in the catch.
-					byte[] bufferwrite = new byte[(int)this._memorybuffer.Length - 220];
+					byte[] bufferwrite = new byte[this._memorybuffer.Length - 220];
 					Array.Copy(this._memorybuffer, 220, bufferwrite, 0, bufferwrite.Length);
 					Array.Resize<byte>(ref bufferwrite, bufferwrite.Length - 266);
 					File.WriteAllBytes(pathtowrite, bufferwrite);
@@ -395,11 +391,10 @@ namespace FICM_flasher
 				if (SelectionBox.SelectedItem.ToString() == "OEM Strategy")
 				{
 					// Keep in step with the trim in ExportFromDB.
-					byte[] bufferwrite = new byte[(int)this._memorybuffer.Length - 220];
+					byte[] bufferwrite = new byte[this._memorybuffer.Length - 220];
 					Array.Copy(this._memorybuffer, 220, bufferwrite, 0, bufferwrite.Length);
 					Array.Resize<byte>(ref bufferwrite, bufferwrite.Length - 266);
-					int length = bufferwrite.Length;
-					this.workingBin = new byte[length];
+					this.workingBin = new byte[bufferwrite.Length];
 					Array.Copy(bufferwrite, 0, this.workingBin, 0, bufferwrite.Length);
 					if (bufferwrite == null)
 					{
