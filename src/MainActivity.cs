@@ -58,18 +58,18 @@ namespace FICM_flasher
         /// Read once when the form is built, so a later settings change only takes effect for a new
         /// MainActivity.
         /// </summary>
-        private bool cb2 = Properties.Settings.Default.checkBox2State;
+        private bool showFlashTimer = Properties.Settings.Default.checkBox2State;
 
         public MainActivity()
         {
-            string uIRootPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "veltaNix");
-            Directory.CreateDirectory(uIRootPath);
-            var appData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "veltaNix", "ficm_strategy.accdb");
+            string dataDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "veltaNix");
+            Directory.CreateDirectory(dataDirectory);
+            var databaseFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "veltaNix", "ficm_strategy.accdb");
             // Must be set before moveDB, because the connection string resolves |DataDirectory|
             // from this value.
-            AppDomain.CurrentDomain.SetData("DataDirectory", uIRootPath);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dataDirectory);
             InitializeComponent();
-            moveDB(appData);
+            moveDB(databaseFile);
             SetupShiftEvents(this);
 
             showTimer();
@@ -78,17 +78,17 @@ namespace FICM_flasher
             _timer.Tick += new EventHandler(timer_Tick);
             
         }
-		void moveDB(string appData)
+		void moveDB(string databaseFile)
 		{
-        var resmove = Properties.Resources.ficm_strategy;
+        var bundledDatabase = Properties.Resources.ficm_strategy;
         // Overwrites any existing copy with the bundled database on every start.
-        File.WriteAllBytes(appData, resmove);
+        File.WriteAllBytes(databaseFile, bundledDatabase);
         Oleloader();
         }
 		public void Oleloader()
 		{
-            string databasePath = "Provider = Microsoft.ACE.OLEDB.12.0; Data Source = |DataDirectory|\\ficm_strategy.accdb";
-            conn = new OleDbConnection(databasePath);
+            string connectionString = "Provider = Microsoft.ACE.OLEDB.12.0; Data Source = |DataDirectory|\\ficm_strategy.accdb";
+            conn = new OleDbConnection(connectionString);
             // Only the query and binding are inside the try below; an exception from Open reaches
             // the constructor.
             conn.Open();
@@ -126,7 +126,7 @@ namespace FICM_flasher
                 stopwatch.Start();
                 while (stopwatch.ElapsedMilliseconds < 500)
                 {
-                    if (cb2 == true)
+                    if (showFlashTimer == true)
                     {
                         this.stopwatch.Visible = true;
                         Application.DoEvents();
@@ -142,7 +142,7 @@ namespace FICM_flasher
                 }
                 return;
             }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());            
-            return cb2;
+            return showFlashTimer;
             
             
         }
@@ -357,9 +357,9 @@ namespace FICM_flasher
 						connection.Write(workingBin, _passThru, progress, status);
 
 					}
-			catch (OBD.OBDException emOBD)
+			catch (OBD.OBDException obdException)
 			{
-				MessageBox.Show("Error entering reading flash due to OBD error: " + emOBD.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show("Error entering reading flash due to OBD error: " + obdException.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 			catch (Exception ex)
 			{
